@@ -9,7 +9,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
-using DigitalCenter.Dockables;
 using DigitalCenter.Utils;
 using PhotoCenter.Utils;
 using ZenPoint;

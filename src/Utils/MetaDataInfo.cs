@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using System.IO;
-using ZenPoint.XML;
 using System.Xml.XPath;
 
 namespace PhotoCenter.Utils

@@ -10,7 +10,7 @@ namespace PhotoCenter.Utils
 		/// Overwrites any existing file; serializer failures are rethrown with only the message, so
 		/// the original exception type is lost.
 		/// </summary>
-		public static void Serialize(object obj, string path)
+		public static void Serialize<T>(T obj, string path)
 		{
 			
 			FileStream fs = new FileStream(path, FileMode.Create);
