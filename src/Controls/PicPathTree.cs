@@ -89,8 +89,8 @@ namespace PhotoCenter.Controls
 				FileInfo fi = new FileInfo(Assembly.GetExecutingAssembly().Location);
 				string exepath = fi.Directory.ToString();
 
-				// File.OpenText throws if the file is missing, and then InitDrives is never
-				// reached.
+				// A fresh install has no Photopaths.txt yet; the drives are listed either way.
+				if (File.Exists(exepath + "\\Photopaths.txt"))
 				using (StreamReader SR = File.OpenText(exepath + "\\Photopaths.txt"))
 					{
 					string line = SR.ReadLine();
@@ -283,11 +283,11 @@ namespace PhotoCenter.Controls
 							if (chk != CheckState.Checked)
 								{
 								string replacedDir = Regex.Replace(dir.ToLower(), "[^a-z0-9_]", "");
-								// Matches only when the stripped folder equals a whole stripped
-								// entry. The stripped text holds no regex metacharacters. A match
-								// is Checked if the exact lowercase path was saved, otherwise
-								// Indeterminate.
-								if (Regex.IsMatch(dirsstring, "£££" + replacedDir + "($|£)"))
+								// As in InitDrives there is no end anchor, so a folder above a
+								// saved entry matches too. The stripped text holds no regex
+								// metacharacters. A match is Checked if the exact lowercase path
+								// was saved, otherwise Indeterminate.
+								if (Regex.IsMatch(dirsstring, "£££" + replacedDir))
 									{
 									chk = CheckState.Indeterminate;
 									if (dirslist.Contains(dir.ToLower()))
