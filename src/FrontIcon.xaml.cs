@@ -146,7 +146,7 @@ namespace PhotoCenter
             // Restarting resets the opacities to their From values, showing grid1 again, which now
             // holds the pictures that were just on screen.
             Storyboard s1 = (Storyboard)FindResource("OnLoaded1");
-            s1.Begin();
+            s1.Begin(this);
         }
 
         public override bool IsFinished
