@@ -236,7 +236,15 @@ namespace PhotoCenter.Controls
 				if (check == CheckState.Checked)
 					SW.WriteLine((string)node["Folder"]);
 				else
+					{
+					// A folder never opened that holds saved entries reads its children as opening it would.
+					if (check == CheckState.Indeterminate && node.Tag != null)
+						{
+						InitFolders((string)node["Folder"], node, check);
+						node.Tag = null;
+						}
 					GetNodes(node.Nodes, SW);
+					}
 				}
 			}
 

@@ -67,14 +67,15 @@ namespace PhotoCenter.Tests
         }
 
         [Fact]
-        public void TickingSpreadsToChildrenAndParentsAndApplySavesOnlyTheTopmostTickedFolders()
+        public void TickingSpreadsToChildrenAndParentsAndApplySavesTheTopmostTickedFoldersAndKeepsSavedOnesNeverOpened()
         {
             using (TestFolder test = new TestFolder())
             {
                 string holiday = test.Folder("holiday");
                 test.Folder(Path.Combine("holiday", "beach"));
                 string family = test.Folder("family");
-                test.Folder("work");
+                string neverOpened = test.Folder(Path.Combine("work", "2009"));
+                test.SavePaths(neverOpened);
                 using (Form window = Open())
                 {
                     TreeView tree = Find<TreeView>(window);
@@ -92,7 +93,7 @@ namespace PhotoCenter.Tests
                     PressSpace(tree, holidayNode.Parent.Nodes.Cast<TreeNode>().Single(node => node.Text == "family"));
                     apply.PerformClick();
 
-                    Assert.Equal(new[] { family, holiday }, File.ReadAllLines(TestFolder.PhotopathsFile).OrderBy(line => line));
+                    Assert.Equal(new[] { family, holiday, neverOpened }, File.ReadAllLines(TestFolder.PhotopathsFile).OrderBy(line => line));
                     Assert.False(apply.Enabled);
                 }
             }
