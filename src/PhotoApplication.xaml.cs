@@ -95,8 +95,10 @@ namespace PhotoCenter
             pic.RenderTransform = new ScaleTransform(1, 1);
 
             pic.BeginAnimation(Image.OpacityProperty, dama);
-            pic.RenderTransform.BeginAnimation(ScaleTransform.ScaleXProperty, da);
-            pic.RenderTransform.BeginAnimation(ScaleTransform.ScaleYProperty, da);
+            // One clock drives both scales, so completion advances the slideshow once.
+            AnimationClock scale = da.CreateClock();
+            pic.RenderTransform.ApplyAnimationClock(ScaleTransform.ScaleXProperty, scale);
+            pic.RenderTransform.ApplyAnimationClock(ScaleTransform.ScaleYProperty, scale);
         }
 
 
