@@ -78,9 +78,9 @@ namespace PhotoCenter.Utils
         {
             get
             {
-                if (_image != null && _image.Metadata != null)
+                if (_decoder != null && _decoder.Frames[0].Metadata != null)
                 {
-                    return (_image.Metadata as BitmapMetadata).Title;
+                    return (_decoder.Frames[0].Metadata as BitmapMetadata).Title;
                 }
                 else
                 {
@@ -118,9 +118,9 @@ namespace PhotoCenter.Utils
         {
             get
             {
-                if (_image != null && _image.Metadata != null)
+                if (_decoder != null && _decoder.Frames[0].Metadata != null)
                 {
-                    return (_image.Metadata as BitmapMetadata).DateTaken;
+                    return (_decoder.Frames[0].Metadata as BitmapMetadata).DateTaken;
                 }
                 else
                 {
@@ -134,7 +134,7 @@ namespace PhotoCenter.Utils
         {
             get
             {
-                if (_image != null && _image.Metadata != null)
+                if (_image != null)
                 {
                     return _image.Format.ToString();
                 }
