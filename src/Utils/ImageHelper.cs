@@ -25,8 +25,8 @@ namespace PhotoCenter.Utils
             BitmapEncoder encoder = new JpegBitmapEncoder();
 
             encoder.Frames.Add(BitmapFrame.Create(bmp));
-            // File.Create overwrites any existing file at the path.
-            using (Stream s = File.Create(path))
+            // Overwrites any existing file at the path; a hidden one can't be opened with Create, so it is truncated.
+            using (Stream s = new FileStream(path, File.Exists(path) ? FileMode.Truncate : FileMode.Create))
             {
                 encoder.Save(s);
             }

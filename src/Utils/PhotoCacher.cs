@@ -157,16 +157,17 @@ namespace PhotoCenter.Utils
                 BitmapMetadata md;
                 string date = "";
                 string name = "";
-                FileStream stream = new FileStream(imageFile, FileMode.Open, FileAccess.Read, FileShare.Read);
-                BitmapSource decoder = BitmapFrame.Create(stream);
+                using (FileStream stream = new FileStream(imageFile, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    BitmapSource decoder = BitmapFrame.Create(stream);
 
-                FileInfo fileInfo = new FileInfo(imageFile);
-                mdi.Modified = fileInfo.LastWriteTime;
+                    FileInfo fileInfo = new FileInfo(imageFile);
+                    mdi.Modified = fileInfo.LastWriteTime;
 
-                md = (BitmapMetadata)decoder.Metadata;
-                date = md.DateTaken;
-                name = md.Title;
-                stream.Dispose();
+                    md = (BitmapMetadata)decoder.Metadata;
+                    date = md.DateTaken;
+                    name = md.Title;
+                }
 
                 DateTime dt;
                 // DateTaken keeps its default when the date is missing or does not parse.
@@ -310,7 +311,7 @@ namespace PhotoCenter.Utils
                 try
                 {
                     var info = new FileInfo(path);
-                    string thumbnail = info.Directory + @"\digithumbs\" + info.Name.Replace(info.Extension, ".jpg");
+                    string thumbnail = info.Directory + @"\digithumbs\" + info.Name;
                     if (!File.Exists(thumbnail) || forceCreate || info.Length == 0)
                     {
                         var b = new BitmapImage();
@@ -327,7 +328,8 @@ namespace PhotoCenter.Utils
 
                         if (cacheThumbs)
                         {
-                            using (FileStream stream = new FileStream(thumbnail, FileMode.Create))
+                            // A hidden file can't be opened with Create, so an existing thumbnail is truncated.
+                            using (FileStream stream = new FileStream(thumbnail, File.Exists(thumbnail) ? FileMode.Truncate : FileMode.Create))
                             {
                                 // Quality 30 keeps thumbnail files small.
                                 var encoder = new JpegBitmapEncoder()
@@ -344,7 +346,10 @@ namespace PhotoCenter.Utils
                         }
                         return b;
                     }
-                    return new BitmapImage(new Uri(thumbnail, UriKind.Absolute));
+                    // Frozen, as above, so that the UI thread can use it.
+                    var cached = new BitmapImage(new Uri(thumbnail, UriKind.Absolute));
+                    cached.Freeze();
+                    return cached;
                 }
                 catch
                 {
@@ -465,11 +470,11 @@ namespace PhotoCenter.Utils
             {
                 BitmapImage img = null;
                 // Image stays null when no thumbnail file exists for the photo.
-                if (File.Exists(thumbDir + @"\" + finfo.Name.Replace(finfo.Extension, ".jpg")))
+                if (File.Exists(thumbDir + @"\" + finfo.Name))
                 {
                     {
                         img = new BitmapImage(new Uri(
-                                  thumbDir + @"\" + finfo.Name.Replace(finfo.Extension, ".jpg"),
+                                  thumbDir + @"\" + finfo.Name,
                                   UriKind.Absolute));
                     }
                 }
