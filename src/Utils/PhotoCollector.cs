@@ -243,7 +243,7 @@ namespace PhotoCenter.Utils
 
         /// <summary>
         /// Opens the file with read sharing so other readers are not blocked; DateTaken stays unset
-        /// when the metadata date is missing or does not parse.
+        /// when the metadata date is missing or does not parse, or the picture has no readable metadata.
         /// </summary>
         internal static MetaDataInfo getMetadata(string imageFile)
         {
@@ -256,15 +256,24 @@ namespace PhotoCenter.Utils
                                           FileAccess.Read,
                                           FileShare.Read);
 
-            // wic decoder
-            BitmapSource image = BitmapFrame.Create(fs);
-            FileInfo fi = new FileInfo(imageFile);
-            mdi.Modified = fi.LastWriteTime;
+            try
+            {
+                // wic decoder
+                BitmapSource image = BitmapFrame.Create(fs);
+                FileInfo fi = new FileInfo(imageFile);
+                mdi.Modified = fi.LastWriteTime;
 
-            BitmapMetadata md = (BitmapMetadata)image.Metadata;
-            DateTaken = md.DateTaken;
-            Title = md.Title;
-            fs.Dispose();
+                BitmapMetadata md = (BitmapMetadata)image.Metadata;
+                DateTaken = md.DateTaken;
+                Title = md.Title;
+            }
+            catch
+            {
+            }
+            finally
+            {
+                fs.Dispose();
+            }
             DateTime tmpTimeTaken;
             if (DateTime.TryParse(DateTaken, out tmpTimeTaken))
             {
