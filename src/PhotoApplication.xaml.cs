@@ -43,9 +43,9 @@ namespace PhotoCenter
 
         void rectAll_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            FolderStart pap = new FolderStart();
-            pap.SetWindow(Globals.ApplicationWindow, Globals.MainFrame);
-            Globals.ApplicationWindow.AppFrame.Navigate(pap);
+            FolderStart folderStart = new FolderStart();
+            folderStart.SetWindow(Globals.ApplicationWindow, Globals.MainFrame);
+            Globals.ApplicationWindow.AppFrame.Navigate(folderStart);
         }
 
 
@@ -82,19 +82,19 @@ namespace PhotoCenter
             // oldest image and adds the next one.
             da.Completed += da_Completed;
 
-            DoubleAnimationUsingKeyFrames dama = new DoubleAnimationUsingKeyFrames();
-            dama.KeyFrames.Add(new LinearDoubleKeyFrame(0.0, KeyTime.FromPercent(0)));
-            dama.KeyFrames.Add(new LinearDoubleKeyFrame(1.0, KeyTime.FromPercent(0.3)));
-            dama.KeyFrames.Add(new LinearDoubleKeyFrame(1.0, KeyTime.FromPercent(0.9)));
-            dama.KeyFrames.Add(new LinearDoubleKeyFrame(0.0, KeyTime.FromPercent(1)));
+            DoubleAnimationUsingKeyFrames fade = new DoubleAnimationUsingKeyFrames();
+            fade.KeyFrames.Add(new LinearDoubleKeyFrame(0.0, KeyTime.FromPercent(0)));
+            fade.KeyFrames.Add(new LinearDoubleKeyFrame(1.0, KeyTime.FromPercent(0.3)));
+            fade.KeyFrames.Add(new LinearDoubleKeyFrame(1.0, KeyTime.FromPercent(0.9)));
+            fade.KeyFrames.Add(new LinearDoubleKeyFrame(0.0, KeyTime.FromPercent(1)));
 
-            dama.Duration = TimeSpan.FromSeconds(10);
+            fade.Duration = TimeSpan.FromSeconds(10);
 
             // A centred origin makes the zoom grow from the middle of the picture.
             pic.RenderTransformOrigin = new Point(0.5, 0.5);
             pic.RenderTransform = new ScaleTransform(1, 1);
 
-            pic.BeginAnimation(Image.OpacityProperty, dama);
+            pic.BeginAnimation(Image.OpacityProperty, fade);
             // One clock drives both scales, so completion advances the slideshow once.
             AnimationClock scale = da.CreateClock();
             pic.RenderTransform.ApplyAnimationClock(ScaleTransform.ScaleXProperty, scale);
@@ -105,9 +105,9 @@ namespace PhotoCenter
         void da_Completed(object sender, EventArgs e)
         {
             // Unhooked from the finished clock so that it fires the handler only once.
-            AnimationClock aic = sender as AnimationClock;
-            if (aic != null)
-                aic.Completed -= da_Completed;
+            AnimationClock clock = sender as AnimationClock;
+            if (clock != null)
+                clock.Completed -= da_Completed;
 
             if (canvasImages.Children.Count > 0)
                 canvasImages.Children.RemoveAt(0);

@@ -64,12 +64,12 @@ namespace PhotoCenter
 
 			BitmapImage image = GetPicture(path);
 
-			Image b = new Image();
-			b.Source = image;
-			b.Stretch = Stretch.Uniform;
-			b.Width = width;
-			b.Height = height;
-			canvasImages.Children.Add(b);
+			Image pic = new Image();
+			pic.Source = image;
+			pic.Stretch = Stretch.Uniform;
+			pic.Width = width;
+			pic.Height = height;
+			canvasImages.Children.Add(pic);
 			
 			DoubleAnimationUsingKeyFrames animation = new DoubleAnimationUsingKeyFrames();
 			// Scale runs 1 to 1.5 and back to 1 within one second. FillBehavior.Stop returns to
@@ -88,21 +88,21 @@ namespace PhotoCenter
 			animation2.KeyFrames.Add(new LinearDoubleKeyFrame(1, KeyTime.FromPercent(1)));
 			animation2.Duration = TimeSpan.FromSeconds(1.0);
 			// A centre origin makes the zoom grow from the middle, not from the top-left corner.
-			b.RenderTransformOrigin = new System.Windows.Point(0.5, 0.5);
-			b.RenderTransform = new ScaleTransform(1, 1);
+			pic.RenderTransformOrigin = new System.Windows.Point(0.5, 0.5);
+			pic.RenderTransform = new ScaleTransform(1, 1);
 
 
-			b.BeginAnimation(UIElement.OpacityProperty, animation2);
-			b.RenderTransform.BeginAnimation(ScaleTransform.ScaleXProperty, animation);
-			b.RenderTransform.BeginAnimation(ScaleTransform.ScaleYProperty, animation);
+			pic.BeginAnimation(UIElement.OpacityProperty, animation2);
+			pic.RenderTransform.BeginAnimation(ScaleTransform.ScaleXProperty, animation);
+			pic.RenderTransform.BeginAnimation(ScaleTransform.ScaleYProperty, animation);
 		}
 
 		private void da_Completed(object sender, EventArgs e)
 		{
-			AnimationTimeline Timeline = sender as AnimationTimeline;
-			if (Timeline != null)
+			AnimationTimeline timeline = sender as AnimationTimeline;
+			if (timeline != null)
 			{
-				Timeline.Completed -= da_Completed;
+				timeline.Completed -= da_Completed;
 			}
 		}
 

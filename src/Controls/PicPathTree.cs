@@ -175,16 +175,16 @@ namespace PhotoCenter.Controls
 				// The parent turns indeterminate if any sibling differs from check, otherwise it
 				// takes check. The recursion passes the original check upward, not the parent's
 				// new state.
-				bool b = false;
+				bool differs = false;
 				for (int i = 0; i < node.ParentNode.Nodes.Count; i++)
 					{
 					if (!check.Equals(node.ParentNode.Nodes[i]["Checked"]))
 						{
-						b = !b;
+						differs = true;
 						break;
 						}
 					}
-				node.ParentNode["Checked"] = b ? CheckState.Indeterminate : check;
+				node.ParentNode["Checked"] = differs ? CheckState.Indeterminate : check;
 				SetCheckedParentNodes(node.ParentNode, check);
 				}
 			}

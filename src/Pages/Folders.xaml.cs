@@ -64,8 +64,8 @@ namespace PhotoCenter.Pages
             template = (DigitalCenter.PageTemplates.PageTemplate<ContentButton>)fac.GetTemplate(DigitalCenter.PageTemplates.TemplateType.ImageTemplate, navigator);
             template.OnButtonClick += new DigitalCenter.PageTemplates.ButtonClickHandler<ContentButton>(this.template_OnButtonClick);
             template.OnDrawItem += new DigitalCenter.PageTemplates.DrawItemHandler<ContentButton>(this.template_OnDrawItem);
-            this.Unloaded += new RoutedEventHandler(this.PageRadios_Unloaded);
-            this.Loaded += new RoutedEventHandler(this.PageRadios_Loaded);
+            this.Unloaded += new RoutedEventHandler(this.Folders_Unloaded);
+            this.Loaded += new RoutedEventHandler(this.Folders_Loaded);
 
             Globals.ApplicationWindow.ShowPopup(new WaitControl());
         }
@@ -88,11 +88,11 @@ namespace PhotoCenter.Pages
             }
         }
 
-        void PageRadios_Loaded(object sender, RoutedEventArgs e)
+        void Folders_Loaded(object sender, RoutedEventArgs e)
         {
             // Runs once only; otherwise navigating back to a cached page would repeat the load and
             // push or pop history again.
-            this.Loaded -= new RoutedEventHandler(PageRadios_Loaded);
+            this.Loaded -= new RoutedEventHandler(Folders_Loaded);
             bool isRoot = true;
             this.folderList = new List<FolderItem>();
 
@@ -203,9 +203,9 @@ namespace PhotoCenter.Pages
             }
         }
 
-        void PageRadios_Unloaded(object sender, RoutedEventArgs e)
+        void Folders_Unloaded(object sender, RoutedEventArgs e)
         {
-            this.Unloaded -= new RoutedEventHandler(PageRadios_Unloaded);
+            this.Unloaded -= new RoutedEventHandler(Folders_Unloaded);
             template.OnButtonClick -= new DigitalCenter.PageTemplates.ButtonClickHandler<ContentButton>(this.template_OnButtonClick);
             template.OnDrawItem -= new DigitalCenter.PageTemplates.DrawItemHandler<ContentButton>(this.template_OnDrawItem);
             this.template.Dispose();

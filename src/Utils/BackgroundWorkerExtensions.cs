@@ -8,7 +8,7 @@ namespace PhotoCenter.Utils
    /// </summary>
    internal static class BackgroundWorkerExtensions
       {
-      #region Progress Bars
+      #region Background workers
 				
 		/// <summary>
 		/// Executes the Action delegate through the background worker with a no-op completed action.

@@ -51,14 +51,14 @@ namespace PhotoCenter.Utils
 
         private PhotoCacher()
         {
-            BackgroundWorkerExtensions.ExecuteInBackgroundWorker(DoCaching, FinihedCaching);
+            BackgroundWorkerExtensions.ExecuteInBackgroundWorker(DoCaching, FinishedCaching);
         }
 
         /// <summary>
         /// Volatile so that the worker in GetPhotos sees the flag set when caching finishes.
         /// </summary>
         private volatile bool isCachingFinished = false;
-        private void FinihedCaching()
+        private void FinishedCaching()
         {
             isCachingFinished = true;
         }
@@ -104,7 +104,7 @@ namespace PhotoCenter.Utils
             FileInfo fileInfo = new FileInfo(Assembly.GetExecutingAssembly().Location);
             string curDir = fileInfo.Directory.ToString();
 
-            var foundToday = true;
+            var useDefault = true;
             if (File.Exists(curDir + @"\Photopaths.txt"))
             {
                 using (StreamReader sr = File.OpenText(curDir + @"\Photopaths.txt"))
@@ -119,11 +119,11 @@ namespace PhotoCenter.Utils
                 }
                 if (onlinedirs.Count > 0)
                 {
-                    foundToday = false;
+                    useDefault = false;
                 }
             }
 
-            if (foundToday)
+            if (useDefault)
             {
                 string pdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\Photos";
                 onlinedirs.Add(pdir);

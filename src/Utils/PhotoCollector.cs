@@ -125,7 +125,7 @@ namespace PhotoCenter.Utils
             List<string> retValue = new List<string>();
             FileInfo fi = new FileInfo(Assembly.GetExecutingAssembly().Location);
             string dir = fi.Directory.ToString();
-            bool default_Used = true;
+            bool useDefault = true;
             if(File.Exists(dir + @"\Photopaths.txt"))
             {
                 using (StreamReader sr = File.OpenText(dir + @"\Photopaths.txt"))
@@ -142,11 +142,11 @@ namespace PhotoCenter.Utils
                     sr.Close();
                 }
                 if (retValue.Count > 0)
-                    default_Used = false;
+                    useDefault = false;
             }
             // Falls back to the Photos folder beside the assembly when the file is absent or none
             // of its lines qualified; that folder is added without checking it exists.
-            if (default_Used)
+            if (useDefault)
             {
                 string photoDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Photos";
                 retValue.Add(photoDirectory);
@@ -248,8 +248,8 @@ namespace PhotoCenter.Utils
         internal static MetaDataInfo getMetadata(string imageFile)
         {
             MetaDataInfo mdi = new MetaDataInfo() { Path = imageFile };
-            string DateTaken = "";
-            string Title = "";
+            string dateTaken = "";
+            string title = "";
 
             FileStream fs = new FileStream(imageFile,
                                           FileMode.Open,
@@ -264,8 +264,8 @@ namespace PhotoCenter.Utils
                 mdi.Modified = fi.LastWriteTime;
 
                 BitmapMetadata md = (BitmapMetadata)image.Metadata;
-                DateTaken = md.DateTaken;
-                Title = md.Title;
+                dateTaken = md.DateTaken;
+                title = md.Title;
             }
             catch
             {
@@ -275,11 +275,11 @@ namespace PhotoCenter.Utils
                 fs.Dispose();
             }
             DateTime tmpTimeTaken;
-            if (DateTime.TryParse(DateTaken, out tmpTimeTaken))
+            if (DateTime.TryParse(dateTaken, out tmpTimeTaken))
             {
                 mdi.DateTaken = tmpTimeTaken;
             }
-            mdi.Title = Title;
+            mdi.Title = title;
             return mdi;
         }
 
@@ -325,7 +325,7 @@ namespace PhotoCenter.Utils
                         MetaDataInfo mdi = null;
                        // Called for every file, so a missing thumbnail is written here as a side
                        // effect.
-                       BitmapImage tmp = GetPicture(file, 164, 164, true);
+                       BitmapImage thumb = GetPicture(file, 164, 164, true);
                         if (!metaData.ContainsKey(file.ToLower()))
                         {
                             changed = true;
@@ -344,7 +344,7 @@ namespace PhotoCenter.Utils
                                 metaData.Add(file.ToLower(), mdi);
                             }
                         }
-                       list.Add(new FolderItem() { Folder = false, Index = 0, Path = file, Image = tmp, Title = mdi.Title, DateTaken = mdi.DateTaken });
+                       list.Add(new FolderItem() { Folder = false, Index = 0, Path = file, Image = thumb, Title = mdi.Title, DateTaken = mdi.DateTaken });
                     }
                 }
             }
