@@ -104,9 +104,9 @@ namespace PhotoCenter
 
                 // Tilt between -30 and 29 degrees. rot1 to rot3 start at 0 because only the second
                 // stack is tilted here.
-                this.rot4.Angle = (double)(rnd.Next(60) - 30);
-                this.rot5.Angle = (double)(rnd.Next(60) - 30);
-                this.rot6.Angle = (double)(rnd.Next(60) - 30);
+                this.rot4.Angle = rnd.Next(60) - 30;
+                this.rot5.Angle = rnd.Next(60) - 30;
+                this.rot6.Angle = rnd.Next(60) - 30;
             }
         }
 
@@ -139,9 +139,9 @@ namespace PhotoCenter
                 img6.Source = pics[rnd.Next(maxPics - 1)];
             }
 
-            this.rot4.Angle = (double)(rnd.Next(60) - 30);
-            this.rot5.Angle = (double)(rnd.Next(60) - 30);
-            this.rot6.Angle = (double)(rnd.Next(60) - 30);
+            this.rot4.Angle = rnd.Next(60) - 30;
+            this.rot5.Angle = rnd.Next(60) - 30;
+            this.rot6.Angle = rnd.Next(60) - 30;
 
             // Restarting resets the opacities to their From values, showing grid1 again, which now
             // holds the pictures that were just on screen.

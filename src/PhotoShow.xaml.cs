@@ -51,7 +51,7 @@ namespace PhotoCenter
 			rectAll.MouseUp -= new MouseButtonEventHandler(rectAll_MouseUp);
 
 			FolderStart uc = new FolderStart();
-			uc.SetWindow((ZenDigitalCenter)Utils.Globals.ApplicationWindow, Utils.Globals.MainFrame);
+			uc.SetWindow(Utils.Globals.ApplicationWindow, Utils.Globals.MainFrame);
 			Utils.Globals.ApplicationWindow.AppFrame.Navigate(uc);
 			}
 

@@ -271,8 +271,8 @@ namespace PhotoCenter.Controls
 		private void InitFolders(string path, TreeListNode pNode, CheckState check)
 			{
 			// Children inherit only Checked. An indeterminate or unchecked parent gives Unchecked
-			// (0) unless a saved entry matches.
-			CheckState chk = (CheckState)(check == CheckState.Checked ? check : 0);
+			// unless a saved entry matches.
+			CheckState chk = check == CheckState.Checked ? check : CheckState.Unchecked;
 			//begin unbound mode that helps a lot
 			//while you populate tree, e.g turn off events
 			treeList1.BeginUnboundLoad();
@@ -287,7 +287,7 @@ namespace PhotoCenter.Controls
 						{
 						if (dirsstring.Length > 0)
 							{
-							chk = (CheckState)(check == CheckState.Checked ? check : 0);
+							chk = check == CheckState.Checked ? check : CheckState.Unchecked;
 							if (chk != CheckState.Checked)
 								{
 								string replacedDir = Regex.Replace(dir.ToLower(), "[^a-z0-9_]", "");

@@ -166,7 +166,7 @@ namespace PhotoCenter.Pages
             Image img = new Image();
             img.Width = 164;
             img.Height = 164;
-            img.Source = (ImageSource)item.Image;
+            img.Source = item.Image;
             button.Title = item.Title;
             button.Content = img;
             button.SubLabel = item.Folder ? "" : PhotoCenter.Properties.Resources.Date + ":";
@@ -198,7 +198,7 @@ namespace PhotoCenter.Pages
                 this.SetCurrent();
 
                 PhotoShow show = new PhotoShow(item.Path);
-                show.SetWindow((ZenDigitalCenter)Globals.ApplicationWindow, Globals.MainFrame);
+                show.SetWindow(Globals.ApplicationWindow, Globals.MainFrame);
                 Globals.ApplicationWindow.AppFrame.Navigate(show);
             }
         }
