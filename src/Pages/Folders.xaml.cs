@@ -109,7 +109,7 @@ namespace PhotoCenter.Pages
             // A null entry or an empty path both mean the root. A root entry still restores its
             // index, then the history is cleared because the root has nothing above it.
             if (folder == null
-                || (folder != null && String.IsNullOrEmpty(folder.Path)))
+                || String.IsNullOrEmpty(folder.Path))
             {
                 if (folder != null)
                 {
@@ -117,8 +117,7 @@ namespace PhotoCenter.Pages
                 }
                 folder = new FolderHist();
                 PropertyHelper.GetQueue<FolderHist>("folderhistory").Clear();
-                List<string> collectDirs = PhotoCollector.GetDirectories();
-                dirs.AddRange(collectDirs);
+                dirs.AddRange(PhotoCollector.GetDirectories());
                 this.navigator.Title = "";
             }
             else

@@ -45,7 +45,7 @@ namespace PhotoCenter.Utils
 
                 if (_path != "")
                 {
-                    _image =  _image = new BitmapImage(new Uri(_path));
+                    _image = new BitmapImage(new Uri(_path));
                     _decoder = BitmapDecoder.Create(new Uri(_path), BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
                 }
                 else

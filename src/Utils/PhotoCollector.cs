@@ -87,7 +87,7 @@ namespace PhotoCenter.Utils
             foreach (string dir in dirs)
             {
                 if (!dir.ToLower().Contains(@"\digithumbs"))
-                    CollectPhotos(dir, photos, useThumbs); ;
+                    CollectPhotos(dir, photos, useThumbs);
             }
             string[] extensions = new string[] { "*.jpg", "*.bmp", "*.jpeg", "*.png" };
             foreach (string extension in extensions)
@@ -189,13 +189,11 @@ namespace PhotoCenter.Utils
         {
             List<string> photos = new List<string>();
             FolderHist fh = null;
-            // GetQueue stores an empty stack on first use, so this check never leaves the property
-            // unset.
-            if(PropertyHelper.GetQueue<FolderHist>("folderhistory") != null && PropertyHelper.GetQueue<FolderHist>("folderhistory").Count > 0)
+            if(PropertyHelper.GetQueue<FolderHist>("folderhistory").Count > 0)
             {
                 fh = PropertyHelper.GetQueue<FolderHist>("folderhistory").Peek();
             }
-            if(fh == null || (fh != null && string.IsNullOrEmpty(fh.Path)))
+            if(fh == null || string.IsNullOrEmpty(fh.Path))
             {
                 List<string> directories = GetDirectories();
                 foreach (string directory in directories)
@@ -220,8 +218,7 @@ namespace PhotoCenter.Utils
         internal static void BuildFolderIcon(string path)
         {
             List<string> firstPaths = new List<string>();
-            string dir = path;
-            getFirst(dir, firstPaths);
+            getFirst(path, firstPaths);
 
             ImageFolder imgFolder = new ImageFolder();
             if (firstPaths.Count > 0)
