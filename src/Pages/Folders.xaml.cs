@@ -80,11 +80,11 @@ namespace PhotoCenter.Pages
             if (folder != null)
             {
                 // Stores the navigator's current index so the grid scrolls back to the same item.
-                PropertyHelper.GetQueue<FolderHist>("folderhistory").Push(new FolderHist() { Index = this.navigator.Index, Path = folder.Path });
+                PropertyHelper.GetStack<FolderHist>("folderhistory").Push(new FolderHist() { Index = this.navigator.Index, Path = folder.Path });
             }
             else
             {
-                PropertyHelper.GetQueue<FolderHist>("folderhistory").Push(null);
+                PropertyHelper.GetStack<FolderHist>("folderhistory").Push(null);
             }
         }
 
@@ -98,11 +98,11 @@ namespace PhotoCenter.Pages
 
             // get the initial folder
             if (folder == null
-                && PropertyHelper.GetQueue<FolderHist>("folderhistory").Count > 0)
+                && PropertyHelper.GetStack<FolderHist>("folderhistory").Count > 0)
             {
                 // With no folder given, this page was reached by returning, so the saved entry is
                 // resumed.
-                folder = PropertyHelper.GetQueue<FolderHist>("folderhistory").Pop();
+                folder = PropertyHelper.GetStack<FolderHist>("folderhistory").Pop();
             }
 
             List<string> dirs = new List<string>();
@@ -116,7 +116,7 @@ namespace PhotoCenter.Pages
                     this.navigator.Index = this.folder.Index;
                 }
                 folder = new FolderHist();
-                PropertyHelper.GetQueue<FolderHist>("folderhistory").Clear();
+                PropertyHelper.GetStack<FolderHist>("folderhistory").Clear();
                 dirs.AddRange(PhotoCollector.GetDirectories());
                 this.navigator.Title = "";
             }
@@ -216,9 +216,9 @@ namespace PhotoCenter.Pages
         private void goBack(object sender, RoutedEventArgs e)
         {
             FolderHist folder = null;
-            if (PropertyHelper.GetQueue<FolderHist>("folderhistory").Count > 0 )
+            if (PropertyHelper.GetStack<FolderHist>("folderhistory").Count > 0 )
             {
-                folder = PropertyHelper.GetQueue<FolderHist>("folderhistory").Pop();
+                folder = PropertyHelper.GetStack<FolderHist>("folderhistory").Pop();
             }
             Folders f = new Folders(folder);
             Globals.MainFrame.Navigate(f);

@@ -189,9 +189,9 @@ namespace PhotoCenter.Utils
         {
             List<string> photos = new List<string>();
             FolderHist fh = null;
-            if(PropertyHelper.GetQueue<FolderHist>("folderhistory").Count > 0)
+            if(PropertyHelper.GetStack<FolderHist>("folderhistory").Count > 0)
             {
-                fh = PropertyHelper.GetQueue<FolderHist>("folderhistory").Peek();
+                fh = PropertyHelper.GetStack<FolderHist>("folderhistory").Peek();
             }
             if(fh == null || string.IsNullOrEmpty(fh.Path))
             {

@@ -56,10 +56,10 @@ namespace PhotoCenter.Utils
         }
 
         /// <summary>
-        /// Despite the name this returns a stack, so Peek gives the last pushed item; a missing
+        /// Returns a stack, so Peek gives the last pushed item; a missing
         /// value is replaced by a new empty stack that is stored before returning.
         /// </summary>
-        public static Stack<T> GetQueue<T>(string property)
+        public static Stack<T> GetStack<T>(string property)
         {
             object val = Application.Current.Properties[property];
             if (val == null)
